@@ -128,16 +128,17 @@ public class AdsManager : MonoBehaviour
     {
 
         rewardedVideoID = rewardedID;
-        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        if (rewardBasedVideo == null)
+        {
+            rewardBasedVideo = RewardBasedVideoAd.Instance;
 
-        // Handlers are added on every call, and the closed handler calls this method again, so
-        // each reload adds another copy; one reward can then run grant_reward_ several times.
-        rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
-        rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
-        rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
-        rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
-        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
-        rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+            rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+            rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+            rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+            rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+            rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        }
         rewardBasedVideo.LoadAd(createAdRequest(), rewardedID);
 
     }
@@ -329,7 +330,7 @@ public class AdsManager : MonoBehaviour
     /// The reward goes to the store when the video was started from the store and otherwise to the
     /// running game, so Store_Manager.isStoreVideo must be set before any rewarded ad is shown.
     /// </summary>
-    void grant_reward_()
+    public void grant_reward_()
     {
 
         if (Store_Manager.isStoreVideo)

@@ -1510,6 +1510,9 @@ public class Game_Manager : MonoBehaviour
 		isTimeReward = false;
 		isDoubleReward = false;
 		isNosReward = false;
+		loading_ = loading_text;
+		StopCoroutine("loadingVideo_text");
+		StartCoroutine("loadingVideo_text");
 		UnityAdsManager.instance.ShowUnityRewarded();
 	}
 	public void watch_videoTo_Reposition()
@@ -1518,6 +1521,9 @@ public class Game_Manager : MonoBehaviour
 		isTimeReward = false;
 		isDoubleReward = false;
 		isNosReward = false;
+		loading_ = loading_text_repo;
+		StopCoroutine("loadingVideo_text");
+		StartCoroutine("loadingVideo_text");
 		UnityAdsManager.instance.ShowUnityRewarded();
 	}
 	/// <summary>
@@ -1611,6 +1617,9 @@ public class Game_Manager : MonoBehaviour
 		isTimeReward = false;
 		isDoubleReward = false;
 		isNosReward = true;
+		loading_ = loading_text_NosVideo;
+		StopCoroutine("loadingVideo_text");
+		StartCoroutine("loadingVideo_text");
 		UnityAdsManager.instance.ShowUnityRewarded();
 	}
 
@@ -1916,6 +1925,9 @@ public class Game_Manager : MonoBehaviour
 		isTimeReward = true;
 		isDoubleReward = false;
 		isNosReward = false;
+		loading_ = loading_text_TimeVideo;
+		StopCoroutine("loadingVideo_text");
+		StartCoroutine("loadingVideo_text");
 		UnityAdsManager.instance.ShowUnityRewarded();
 	}
 	/// <summary>

@@ -70,6 +70,10 @@ public class Store_Manager : MonoBehaviour {
             PlayerPrefs.SetInt("current_vehicle", 0);
             PlayerPrefs.Save();
         }
+        if (!PlayerPrefs.HasKey("All_Cars1"))
+        {
+            PlayerPrefs.SetInt("All_Cars1", 1);
+        }
         current_vehicle_no = PlayerPrefs.GetInt("current_vehicle");
                 total_vehicles = all_vehicles.Length;
         Remove_AdButton_Status();

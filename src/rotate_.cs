@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.SocialPlatforms;
 
 public class rotate_ : MonoBehaviour {
     public enum status { rotate, move, move_once };
