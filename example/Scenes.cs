@@ -182,11 +182,11 @@ public static class Scenes
         store.steer_Image = Picture("steer_Image", store.Store_Panel);
         store.brake_Image = Picture("brake_Image", store.Store_Panel);
         store.engine_Image = Picture("engine_Image", store.Store_Panel);
-        store.loading_text_2 = Label("loading_text_2", store.Store_Panel);
 
         store.Bundle_Panel = Make("Bundle_Panel", go, false);
         store.total_cash2_BundlePanel = Label("total_cash2_BundlePanel", store.Bundle_Panel);
         store.loading_text_1 = Label("loading_text_1", store.Bundle_Panel);
+        store.loading_text_2 = Label("loading_text_2", store.Bundle_Panel);
         store.Disable_VideoButton = Make("Disable_VideoButton", store.Bundle_Panel, false);
         store.Disable_ShareButton = Make("Disable_ShareButton", store.Bundle_Panel, false);
         store.Disable_RemoveAds = Make("Disable_RemoveAds", store.Bundle_Panel, false);

@@ -58,11 +58,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
         /// Clones the object with its children and its components' field values into the active scene.
         /// </summary>
@@ -432,7 +427,7 @@ namespace UnityEngine
 
         internal static void Log_Exception(Exception e)
         {
-            Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace.Split('\n')[0].Trim());
+            Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? string.Empty).Split('\n')[0].Trim());
         }
 
         internal static void Wake(MonoBehaviour mb)

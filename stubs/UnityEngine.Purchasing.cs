@@ -25,8 +25,7 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable
+        PurchasingUnavailable
     }
 
     public class ProductDefinition
@@ -94,10 +93,8 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0)
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-            else
-                listener.OnInitialized(new Store(listener, builder.products), new Store(listener, builder.products));
+            Store store = new Store(listener, builder.products);
+            listener.OnInitialized(store, store);
         }
 
         class Store : IStoreController, IExtensionProvider
