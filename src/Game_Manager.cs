@@ -575,6 +575,7 @@ public class Game_Manager : MonoBehaviour
 		fail_counter++;
 		PlayerPrefs.SetInt("win_counter", win_counter);
 		PlayerPrefs.SetInt("try_counter", try_counter);
+		PlayerPrefs.SetInt("fail_counter", fail_counter);
 		if (fail_counter > 1)
 		{
 			fail_counter = 0;
@@ -1426,7 +1427,7 @@ public class Game_Manager : MonoBehaviour
 	}
 	/// <summary>
 	/// The control cycles touch, gyro, steering wheel. Setting -1 in the steering case makes the
-	/// next Switch_Car_Control increment return to 0 (touch).
+	/// next Switch_Car_Control increment return to 0 (touch); a level starting on -1 keeps the wheel.
 	/// </summary>
 	public void switch_control()
 	{
@@ -1443,6 +1444,7 @@ public class Game_Manager : MonoBehaviour
 				control_switch_Button.sprite = control_switch_sprites[1];
 				break;
 			case 2:
+			case -1:
 				RCC_Settings.Instance.mobileController = RCC_Settings.MobileController.SteeringWheel;
 				vehicle_control_number = -1;
 				Store_Manager.Current_control_Number = vehicle_control_number;
@@ -1491,6 +1493,7 @@ public class Game_Manager : MonoBehaviour
 			current_car.GetComponent<RCC_CarControllerV3>().resetCar_at_CheckPoint();
 			respawnDialogue.SetActive(false);
 			gamePlayDialogue.SetActive(true);
+			current_Status = GameStatus.Game_Play;
 			Update_Coins(0);
 			reset_time();
 			hide_allAds();
@@ -1563,6 +1566,7 @@ public class Game_Manager : MonoBehaviour
 
 		respawnDialogue.SetActive(false);
 		gamePlayDialogue.SetActive(true);
+		current_Status = GameStatus.Game_Play;
 		reset_time();
 		Hide_smallBanner();
 		hide_LargeBanner();
@@ -1590,6 +1594,7 @@ public class Game_Manager : MonoBehaviour
 		current_car.GetComponent<RCC_CarControllerV3>().resetCar_at_CheckPoint();
 		respawnDialogue.SetActive(false);
 		gamePlayDialogue.SetActive(true);
+		current_Status = GameStatus.Game_Play;
 		reset_time();
 		hide_allAds();
 	}

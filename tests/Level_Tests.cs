@@ -99,10 +99,14 @@ public class Level_Tests : Game_Test
         Assert.DoesNotContain("Unity Ads video shown", Printed());
         Step(25);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, PlayerPrefs.GetInt("fail_counter"));
         Game_Manager.instance.onRestartClick();
+        Game_Manager.instance.onReloadLevel();
+        Wait(1.3f);
         Game_Manager.instance.current_Status = Game_Manager.GameStatus.Game_Failed;
         Step();
         Assert.Contains("Unity Ads video shown", Printed());
+        Assert.Equal(0, PlayerPrefs.GetInt("fail_counter"));
     }
 
     [Fact]
@@ -120,22 +124,31 @@ public class Level_Tests : Game_Test
         Assert.False(Shown("respawnDialogue"));
         Assert.True(Shown("gamePlayDialogue"));
         Assert.Equal(new Vector3(0, 1, 0), Car.transform.position);
-        Wait(1);
+        Escape_pauses();
         game.respawn_vehicle();
         game.watch_videoTo_Revice();
         Assert.False(Shown("respawnDialogue"));
         Assert.True(game.Disable_RespawnVideoButton.activeSelf);
-        Wait(1);
+        Escape_pauses();
         game.respawn_vehicle();
         game.Revive_chance();
         Assert.False(Shown("respawnDialogue"));
         Assert.Equal(0, game.reset_chance);
-        Wait(1);
+        Escape_pauses();
         game.respawn_vehicle();
         game.Purchase_RespawnAllTime();
         Assert.Contains("App store: payment for respawn_all_times declined", Printed());
         Assert.True(Shown("respawnDialogue"));
         Assert.Equal(string.Empty, PlayerPrefs.GetString("isRespawnAllTime"));
+    }
+
+    static void Escape_pauses()
+    {
+        Key(KeyCode.Escape);
+        Step(25);
+        Assert.True(Shown("pauseDialogue"));
+        Key(KeyCode.Escape);
+        Wait(1);
     }
 
     [Fact]
@@ -252,6 +265,11 @@ public class Level_Tests : Game_Test
         game.Switch_Car_Control();
         Assert.Equal("steering_wheel", Image("control_switch_Button").sprite.name);
         Assert.Equal(-1, Store_Manager.Current_control_Number);
+        game.CheckCarStatus_onNext();
+        Wait(1.9f);
+        Assert.Equal("Level2", Scene);
+        Assert.Equal("steering_wheel", Image("control_switch_Button").sprite.name);
+        game = Game_Manager.instance;
         game.Switch_Car_Control();
         Assert.Equal("touch", Image("control_switch_Button").sprite.name);
         game.switch_Camera();
