@@ -221,6 +221,12 @@ public static class Scenes
         levels.WarningForCars = store.WarningCarMessage;
         levels.more_levels_text = Make("more_levels_text", store.Level_Panel, false);
         levels.level_scrollbar = Make("level_scrollbar", store.Level_Panel).AddComponent<Scrollbar>();
+
+        getLocaliseText texts = Make("getLocaliseText", go).AddComponent<getLocaliseText>();
+        texts.levelselection_Text = Label("levelselection_Text", store.Level_Panel);
+        texts.morelevelsare_Text = Label("morelevelsare_Text", levels.more_levels_text);
+        texts.setting_Text2 = Label("setting_Text2", store.control_Selection_panel);
+        texts.controller_Text2 = Label("controller_Text2", store.control_Selection_panel);
     }
 
     static void Build_Level()

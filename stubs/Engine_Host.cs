@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public const float frame_time = 1f / 60f;
 
-        public static int frame_count { get { return Runtime.frame_count; } }
         public static bool quit_called { get { return Runtime.quit_called; } }
 
         /// <summary>

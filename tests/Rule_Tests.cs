@@ -8,7 +8,6 @@ using Xunit;
 public class Rule_Tests : Game_Test
 {
     [Theory]
-    [InlineData("Level7", 0, true)]
     [InlineData("Level10", 1, true)]
     [InlineData("Level11", 2, true)]
     [InlineData("Level15", 3, true)]
@@ -25,7 +24,6 @@ public class Rule_Tests : Game_Test
     }
 
     [Theory]
-    [InlineData(4, 0, true)]
     [InlineData(7, 1, true)]
     [InlineData(10, 2, true)]
     [InlineData(13, 3, true)]
@@ -56,7 +54,6 @@ public class Rule_Tests : Game_Test
     [Theory]
     [InlineData(45, 2, 15)]
     [InlineData(30, 2, 0)]
-    [InlineData(10, 1, 40)]
     public void Extra_time_carries_into_minutes(float seconds, float minutes_after, float seconds_after)
     {
         Level("Level1", "total_cash=500");

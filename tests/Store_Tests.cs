@@ -167,8 +167,9 @@ public class Store_Tests : Game_Test
         levels.Levels_To_Store();
         Assert.False(Shown("Level_Panel"));
         levels.Store_To_Levels();
+        Assert.Equal("Level Selection", Text("levelselection_Text"));
         levels.Load_level("Level18");
-        Assert.True(Shown("more_levels_text"));
+        Assert.Equal("More levels are coming soon!", Text("morelevelsare_Text"));
         Wait(1.1f);
         Assert.False(Shown("more_levels_text"));
         Assert.Equal("Store", Scene);
