@@ -164,7 +164,7 @@ public class Game_Manager : MonoBehaviour
 		completeDialogue.SetActive(false);
 		failedDialogue.SetActive(false);
 
-		if (!PlayerPrefs.HasKey("scores"))
+		if (PlayerPrefs.HasKey("scores"))
 		{
 			score = PlayerPrefs.GetInt("scores");
 		}
@@ -339,7 +339,8 @@ public class Game_Manager : MonoBehaviour
 		current_Status = GameStatus.Game_Play;
 	}
 	/// <summary>
-	/// The active scene name is used as the regex pattern and each literal level name is the input.
+	/// The active scene name, anchored at both ends, is the regex pattern and each literal level name
+	/// is the input, so "Level1" matches only "Level1".
 	/// Branches are tested in order and the first match wins. Example: car 0 in scene "Level3" gets
 	/// torque 1800, max speed 100, RPM 1000-6000 and brake 4000.
 	/// </summary>
@@ -348,7 +349,7 @@ public class Game_Manager : MonoBehaviour
 		RCC_CarControllerV3 rcc = current_car.GetComponent<RCC_CarControllerV3>();
 		// Current_ActiveScene is set in Awake just before enable_car, so it is already filled in
 		// when this runs.
-		var reg = new Regex(Current_ActiveScene);
+		var reg = new Regex("^" + Current_ActiveScene + "$");
 		switch (Store_Manager.current_vehicle_no)
 		{
 			case 0:

@@ -217,7 +217,8 @@ public class Level_Screen : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reloads the level saved by the last successful Load_level; empty if none was chosen.
+    /// Starts the last unlocked level tapped in Load_level, also one the car-tier warning held
+    /// back; empty if none was tapped.
     /// </summary>
     public void Try_Level () {
 

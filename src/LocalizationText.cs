@@ -15,10 +15,16 @@ namespace Utilities.Extentions.BeforeInit {
         static int language_column = 1;
 
         /// <summary>
+        /// The code last set.
+        /// </summary>
+        public static string language = "en";
+
+        /// <summary>
         /// An unknown code falls back to English.
         /// </summary>
         public static void SetLanguage (string code) {
 
+            language = code;
             Load_Table ();
             language_column = Math.Max (1, Array.IndexOf (languages, code));
 

@@ -717,7 +717,7 @@ public class Menu_Manager : MonoBehaviour {
         setDropDownText_Language ();
 
         if (getLocaliseText_obj && quality_dropdown) {
-            // Resets the quality caption to "low" whatever level is active.
+            // The quality caption is relabelled for the active level.
             setDropDownText_Quality ();
         }
 
@@ -750,8 +750,6 @@ public class Menu_Manager : MonoBehaviour {
             return;
         }
 
-        quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("low");
-
         List<Dropdown.OptionData> optionData = quality_dropdown.transform.GetComponent<Dropdown> ().options;
 
         optionData[0].text = LocalizationText.GetText ("low");
@@ -760,6 +758,8 @@ public class Menu_Manager : MonoBehaviour {
         optionData[3].text = LocalizationText.GetText ("good");
         optionData[4].text = LocalizationText.GetText ("high");
         optionData[5].text = LocalizationText.GetText ("fantastic");
+
+        quality_dropdown.GetComponent<Dropdown> ().captionText.text = optionData[quality_dropdown.value].text;
 
     }
 

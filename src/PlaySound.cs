@@ -110,11 +110,12 @@ public class PlaySound : MonoBehaviour {
         }
         else
         {
-            // Unlike the play branch, this loop has no null check, so every slot in
-            // awakeAudioSources must be filled.
             for (int i = 0; i < awakeAudioSources.Length; i++)
             {
-                awakeAudioSources[i].Pause();
+                if (awakeAudioSources[i])
+                {
+                    awakeAudioSources[i].Pause();
+                }
             }
         }
     }
@@ -156,7 +157,10 @@ public class PlaySound : MonoBehaviour {
         {
             for (int i = 0; i < awakeSoundSources.Length; i++)
             {
-                awakeSoundSources[i].Pause();
+                if (awakeSoundSources[i])
+                {
+                    awakeSoundSources[i].Pause();
+                }
             }
         }
     }
@@ -165,7 +169,10 @@ public class PlaySound : MonoBehaviour {
     {
         for (int i = 0; i < awakeAudioSources.Length; i++)
         {
-            awakeAudioSources[i].Pause();
+            if (awakeAudioSources[i])
+            {
+                awakeAudioSources[i].Pause();
+            }
         }
     }
 
@@ -215,13 +222,16 @@ public class PlaySound : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each call adds a new "TimeTicking" child and keeps only the newest source, so an earlier
-    /// ticking source that is still playing can no longer be reached.
+    /// Each call replaces the "TimeTicking" child with a new one, so only one ticking source plays.
     /// </summary>
     public void Create_TimeTicking_AudioSource()
     {
         if (PlayerPrefs.GetInt("sound").Equals(1))
         {
+            if (TimeTicking_AudioSource)
+            {
+                Destroy(TimeTicking_AudioSource.gameObject);
+            }
             GameObject ChildObject = new GameObject();
             ChildObject.name = "TimeTicking";
             ChildObject.transform.SetParent(gameObject.transform);

@@ -32,12 +32,11 @@ public class getLocaliseText : MonoBehaviour {
     public Text morelevelsare_Text;
 
     /// <summary>
-    /// Forces English on every scene load, so a language picked earlier is reset until the dropdown
-    /// is changed again.
+    /// Keeps the language picked earlier on every scene load; English until one is picked.
     /// </summary>
     void Awake () {
 
-        LocalizationText.SetLanguage ("en");
+        LocalizationText.SetLanguage (LocalizationText.language);
 
     }
 

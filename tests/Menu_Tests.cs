@@ -54,6 +54,8 @@ public class Menu_Tests : Game_Test
         Start();
         Menu_Manager menu = Menu_Manager.instance;
         AudioSource music = GameObject.Find("awakeAudioSources").GetComponent<AudioSource>();
+        PlaySound.instance.awakeAudioSources = new AudioSource[] { null, music };
+        PlaySound.instance.awakeSoundSources = new AudioSource[1];
         menu.music(true);
         Assert.Equal(1, PlayerPrefs.GetInt("music"));
         Assert.True(music.isPlaying);
@@ -89,13 +91,15 @@ public class Menu_Tests : Game_Test
     {
         Start();
         Menu_Manager menu = Menu_Manager.instance;
+        menu.quality_dropdown.value = 4;
+        menu.quality_Setting();
         menu.language_dropdown.value = 2;
         menu.SetLanguage();
         Assert.Equal("Jouer", Text("Play_Text"));
         Assert.Equal("Plus de jeux", Text("moreGame_Text"));
         Assert.Equal("Français", menu.language_dropdown.captionText.text);
         Assert.Equal("Anglais", menu.language_dropdown.options[0].text);
-        Assert.Equal("Faible", menu.quality_dropdown.captionText.text);
+        Assert.Equal("Haute", menu.quality_dropdown.captionText.text);
         Assert.Equal("Fantastique", menu.quality_dropdown.options[5].text);
     }
 

@@ -39,6 +39,7 @@ public class Rule_Tests : Game_Test
     }
 
     [Theory]
+    [InlineData("Level1", 4, 3000, 150, 1)]
     [InlineData("Level3", 0, 1800, 100, 1)]
     [InlineData("Level10", 2, 2500, 120, 1)]
     [InlineData("Level17", 5, 1000, 130, 800)]
@@ -306,7 +307,7 @@ public class Rule_Tests : Game_Test
     }
 
     [Fact]
-    public void Language_falls_back_to_english_and_each_menu_load_starts_in_english()
+    public void Language_falls_back_to_english_and_is_kept_through_scene_loads()
     {
         Start();
         Menu_Manager.instance.language_dropdown.value = 3;
@@ -322,7 +323,7 @@ public class Rule_Tests : Game_Test
         Wait(0.3f);
         Store_Manager.st_manager.back();
         Wait(0.3f);
-        Assert.Equal("Play", Text("Play_Text"));
+        Assert.Equal("Jugar", Text("Play_Text"));
     }
 
     [Fact]

@@ -51,6 +51,9 @@ public class Throughout_Tests : Game_Test
         sound.PlayStatAnimationSound();
         sound.PlayNosPicUpSound();
         sound.Create_TimeTicking_AudioSource();
+        AudioSource first_ticking = GameObject.Find("TimeTicking").GetComponent<AudioSource>();
+        sound.Create_TimeTicking_AudioSource();
+        Assert.True(first_ticking == null);
         string printed = Printed();
         foreach (string clip in new[] { "button_click", "checkpoint", "coin", "whoosh", "wrong_way", "stat", "nos_pickup", "time_ticking" })
             Assert.Contains("Sound: " + clip, printed);
