@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Utilities.Extentions.BeforeInit;
 
 /// <summary>
 /// Level selection screen: shows which levels are unlocked, gates harder levels behind a better

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class rotate_ : MonoBehaviour {
     public enum status { rotate, move, move_once };
