@@ -355,168 +355,168 @@ public class Game_Manager : MonoBehaviour
 			case 0:
 				if (reg.IsMatch("Level1") || reg.IsMatch("Level2"))
 				{
-					setSepces(rcc, 2500, 110, 1000, 8000, 5000);
+					setSpecs(rcc, 2500, 110, 1000, 8000, 5000);
 				}
 				else if (reg.IsMatch("Level3") || reg.IsMatch("Level4"))
 				{
-					setSepces(rcc, 1800, 100, 1000, 6000, 4000);
+					setSpecs(rcc, 1800, 100, 1000, 6000, 4000);
 
 				}
 				else if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1000, 60, 1000, 4000, 1000);
+					setSpecs(rcc, 1000, 60, 1000, 4000, 1000);
 					// Levels 16 and 17 also lower the car's rigidbody mass. The value stays in
 					// effect for the rest of the scene.
 					SetVehicleMass(600f);
 				}
 				else
 				{
-					setSepces(rcc, 1000, 60, 1000, 6000, 1000);
+					setSpecs(rcc, 1000, 60, 1000, 6000, 1000);
 				}
 				break;
 			case 1:
 				if (reg.IsMatch("Level1") || reg.IsMatch("Level2") || reg.IsMatch("Level3") || reg.IsMatch("Level4") || reg.IsMatch("Level5"))
 				{
-					setSepces(rcc, 2500, 130, 1000, 8000, 5000);
+					setSpecs(rcc, 2500, 130, 1000, 8000, 5000);
 				}
 				else if (reg.IsMatch("Level6"))
 				{
-					setSepces(rcc, 2200, 120, 1000, 7000, 4000);
+					setSpecs(rcc, 2200, 120, 1000, 7000, 4000);
 
 				}
 				else if (reg.IsMatch("Level7"))
 				{
-					setSepces(rcc, 1500, 90, 1000, 6000, 3000);
+					setSpecs(rcc, 1500, 90, 1000, 6000, 3000);
 
 				}
 				else if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 800, 50, 1000, 5000, 1000);
+					setSpecs(rcc, 800, 50, 1000, 5000, 1000);
 					SetVehicleMass(650f);
 				}
 				else
 				{
-					setSepces(rcc, 800, 60, 1000, 6000, 1000);
+					setSpecs(rcc, 800, 60, 1000, 6000, 1000);
 				}
 				break;
 			case 2:
 				if (reg.IsMatch("Level1") || reg.IsMatch("Level2") || reg.IsMatch("Level3") || reg.IsMatch("Level4") || reg.IsMatch("Level5") || reg.IsMatch("Level6") || reg.IsMatch("Level7") || reg.IsMatch("Level8") || reg.IsMatch("Level9"))
 				{
-					setSepces(rcc, 2800, 145, 1000, 8000, 8000);
+					setSpecs(rcc, 2800, 145, 1000, 8000, 8000);
 				}
 				else if (reg.IsMatch("Level10"))
 				{
-					setSepces(rcc, 2500, 120, 1000, 6000, 6000);
+					setSpecs(rcc, 2500, 120, 1000, 6000, 6000);
 
 				}
 				else if (reg.IsMatch("Level11"))
 				{
-					setSepces(rcc, 1200, 80, 1000, 5000, 3000);
+					setSpecs(rcc, 1200, 80, 1000, 5000, 3000);
 
 				}
 				else if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1000, 60, 1000, 5500, 1000);
+					setSpecs(rcc, 1000, 60, 1000, 5500, 1000);
 					SetVehicleMass(700f);
 				}
 				else
 				{
-					setSepces(rcc, 700, 50, 1000, 6000, 1000);
+					setSpecs(rcc, 700, 50, 1000, 6000, 1000);
 				}
 				break;
 			case 3:
 				if (reg.IsMatch("Level1") || reg.IsMatch("Level2") || reg.IsMatch("Level3") || reg.IsMatch("Level4") || reg.IsMatch("Level5") || reg.IsMatch("Level6") || reg.IsMatch("Level7") || reg.IsMatch("Level8") || reg.IsMatch("Level9") || reg.IsMatch("Level10"))
 				{
-					setSepces(rcc, 3000, 140, 1000, 8000, 8000);
+					setSpecs(rcc, 3000, 140, 1000, 8000, 8000);
 				}
 				else if (reg.IsMatch("Level11") || reg.IsMatch("Level12") || reg.IsMatch("Level13"))
 				{
-					setSepces(rcc, 3000, 135, 1000, 8000, 8000);
+					setSpecs(rcc, 3000, 135, 1000, 8000, 8000);
 
 				}
 				else if (reg.IsMatch("Level14"))
 				{
-					setSepces(rcc, 1200, 70, 1000, 2000, 3000);
+					setSpecs(rcc, 1200, 70, 1000, 2000, 3000);
 				}
 				else if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1000, 60, 1000, 6000, 1000);
+					setSpecs(rcc, 1000, 60, 1000, 6000, 1000);
 					SetVehicleMass(750f);
 				}
 				else
 				{
-					setSepces(rcc, 800, 60, 1000, 6000, 1000);
+					setSpecs(rcc, 800, 60, 1000, 6000, 1000);
 				}
 				break;
 			case 4:
 				if (reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1000, 100, 1000, 5500, 1500);
+					setSpecs(rcc, 1000, 100, 1000, 5500, 1500);
 					SetVehicleMass(800f);
 				}
 				else if (reg.IsMatch("Level16"))
 				{
-					setSepces(rcc, 2000, 120, 1200, 4000, 4000);
+					setSpecs(rcc, 2000, 120, 1200, 4000, 4000);
 					SetVehicleMass(800f);
 				}
 				else
 				{
-					setSepces(rcc, 3000, 150, 1500, 8000, 8000);
+					setSpecs(rcc, 3000, 150, 1500, 8000, 8000);
 				}
 				break;
 			case 5:
 				if (reg.IsMatch("Level17")|| reg.IsMatch("Level16"))
 				{
-					setSepces(rcc, 1000, 130, 1000, 5500, 1500);
+					setSpecs(rcc, 1000, 130, 1000, 5500, 1500);
 					SetVehicleMass(800f);
 				}
 				else
 				{
-					setSepces(rcc, 3000, 160, 1500, 8000, 8000);
+					setSpecs(rcc, 3000, 160, 1500, 8000, 8000);
 				}
 				break;
 			case 6:
 				if (reg.IsMatch("Level17")|| reg.IsMatch("Level16"))
 				{
-					setSepces(rcc, 1000, 100, 1000, 5500, 1500);
+					setSpecs(rcc, 1000, 100, 1000, 5500, 1500);
 					SetVehicleMass(800f);
 				}
 				else
 				{
-					setSepces(rcc, 3000, 155, 1500, 8000, 8000);
+					setSpecs(rcc, 3000, 155, 1500, 8000, 8000);
 				}
 				break;
 			case 7:
 				if (reg.IsMatch("Level12") || reg.IsMatch("Level13") || reg.IsMatch("Level14") || reg.IsMatch("Level15") || reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1800, 140, 1300, 7000, 4000);
+					setSpecs(rcc, 1800, 140, 1300, 7000, 4000);
 					SetVehicleMass(900f);
 				}
 				else
 				{
-					setSepces(rcc, 2800, 180, 1200, 8000, 8000);
+					setSpecs(rcc, 2800, 180, 1200, 8000, 8000);
 				}
 				break;
 			case 8:
 				if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1800, 140, 1500, 7500, 4500);
+					setSpecs(rcc, 1800, 140, 1500, 7500, 4500);
 					SetVehicleMass(1000f);
 				}
 				else
 				{
-					setSepces(rcc, 2800, 220, 2000, 8000, 9000);
+					setSpecs(rcc, 2800, 220, 2000, 8000, 9000);
 				}
 				break;
 			case 9:
 				if (reg.IsMatch("Level16") || reg.IsMatch("Level17"))
 				{
-					setSepces(rcc, 1800, 180, 2000, 8000, 9000);
+					setSpecs(rcc, 1800, 180, 2000, 8000, 9000);
 					SetVehicleMass(1000f);
 				}
 				else
 				{
-					setSepces(rcc, 3000, 240, 2500, 8000, 10000);
+					setSpecs(rcc, 3000, 240, 2500, 8000, 10000);
 				}
 				break;
 		}
@@ -531,7 +531,7 @@ public class Game_Manager : MonoBehaviour
 	/// The order of the arguments is torque, max speed, min RPM, max RPM, brake, matching the calls
 	/// above.
 	/// </summary>
-	void setSepces(RCC_CarControllerV3 rcc, float engineTorque, float maxspeed, float minERpm, float maxErpm, float brake)
+	void setSpecs(RCC_CarControllerV3 rcc, float engineTorque, float maxspeed, float minERpm, float maxErpm, float brake)
 	{
 		rcc.engineTorque = engineTorque;
 		rcc.maxspeed = maxspeed;
@@ -1772,17 +1772,17 @@ public class Game_Manager : MonoBehaviour
 		}
 		if (Purchaser.instance == null)
 		{
-			Invoke("_Resposition_proceed", 10.0f);
+			Invoke("_Reposition_proceed", 10.0f);
 			GameObject go = new GameObject();
 			go.name = "Purchaser_Obj";
 			go.AddComponent<Purchaser>();
 		}
 		else
 		{
-			_Resposition_proceed();
+			_Reposition_proceed();
 		}
 	}
-	void _Resposition_proceed()
+	void _Reposition_proceed()
 	{
 		Purchaser.instance.BuyRepositionAllTimes();
 	}
