@@ -371,10 +371,7 @@ public class AdsManager : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        // Type and amount are read but not used; the reward size is decided by the store or game
-        // manager.
-        string type = args.Type;
-        double amount = args.Amount;
+        // The reward size is decided by the store or game manager.
         grant_reward_();
     }
     #endregion

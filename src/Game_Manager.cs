@@ -857,11 +857,10 @@ public class Game_Manager : MonoBehaviour
 	{
 
 		Store_Manager.showLevelScreen = true;
-		string Current_Scene_Name = Current_ActiveScene;
 
 		if (data_utility.instance != null)
 		{
-			data_utility.instance.Unlock_Nextlevel(Current_Scene_Name);
+			data_utility.instance.Unlock_Nextlevel(Current_ActiveScene);
 		}
 	}
 	void Enable_CompleteDialogue()
@@ -1806,8 +1805,7 @@ public class Game_Manager : MonoBehaviour
 	}
 	public void ProgressBar_CheckPointColors(int checkPointNumber)
 	{
-		int num = CheckPoints.Length;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < CheckPoints.Length; i++)
 		{
 			if (i.Equals(checkPointNumber))
 			{

@@ -545,27 +545,27 @@ public class Menu_Manager : MonoBehaviour {
         switch (quality_dropdown.value) {
             case 0:
                 QualitySettings.SetQualityLevel (0);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("low");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("low");
                 break;
             case 1:
                 QualitySettings.SetQualityLevel (1);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("simple");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("simple");
                 break;
             case 2:
                 QualitySettings.SetQualityLevel (2);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("medium");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("medium");
                 break;
             case 3:
                 QualitySettings.SetQualityLevel (3);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("good");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("good");
                 break;
             case 4:
                 QualitySettings.SetQualityLevel (4);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("high");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("high");
                 break;
             case 5:
                 QualitySettings.SetQualityLevel (5);
-                quality_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("fantastic");
+                quality_dropdown.captionText.text = LocalizationText.GetText ("fantastic");
                 break;
         }
 
@@ -684,31 +684,31 @@ public class Menu_Manager : MonoBehaviour {
         switch (language_dropdown.value) {
             case 0:
                 LocalizationText.SetLanguage ("en");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("english");
+                language_dropdown.captionText.text = LocalizationText.GetText ("english");
                 break;
             case 1:
                 LocalizationText.SetLanguage ("ar");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("arabic");
+                language_dropdown.captionText.text = LocalizationText.GetText ("arabic");
                 break;
             case 2:
                 LocalizationText.SetLanguage ("fr");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("french");
+                language_dropdown.captionText.text = LocalizationText.GetText ("french");
                 break;
             case 3:
                 LocalizationText.SetLanguage ("zh");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("chinese");
+                language_dropdown.captionText.text = LocalizationText.GetText ("chinese");
                 break;
             case 4:
                 LocalizationText.SetLanguage ("pt");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("portuguese");
+                language_dropdown.captionText.text = LocalizationText.GetText ("portuguese");
                 break;
             case 5:
                 LocalizationText.SetLanguage ("es");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("spanish");
+                language_dropdown.captionText.text = LocalizationText.GetText ("spanish");
                 break;
             default:
                 LocalizationText.SetLanguage ("en");
-                language_dropdown.GetComponent<Dropdown> ().captionText.text = LocalizationText.GetText ("english");
+                language_dropdown.captionText.text = LocalizationText.GetText ("english");
                 break;
 
         }
@@ -733,7 +733,7 @@ public class Menu_Manager : MonoBehaviour {
         }
 
         // Options are edited in place; the dropdown needs at least six options.
-        List<Dropdown.OptionData> optionData = language_dropdown.transform.GetComponent<Dropdown> ().options;
+        List<Dropdown.OptionData> optionData = language_dropdown.options;
 
         optionData[0].text = LocalizationText.GetText ("english");
         optionData[1].text = LocalizationText.GetText ("arabic");
@@ -750,7 +750,7 @@ public class Menu_Manager : MonoBehaviour {
             return;
         }
 
-        List<Dropdown.OptionData> optionData = quality_dropdown.transform.GetComponent<Dropdown> ().options;
+        List<Dropdown.OptionData> optionData = quality_dropdown.options;
 
         optionData[0].text = LocalizationText.GetText ("low");
         optionData[1].text = LocalizationText.GetText ("simple");
@@ -759,7 +759,7 @@ public class Menu_Manager : MonoBehaviour {
         optionData[4].text = LocalizationText.GetText ("high");
         optionData[5].text = LocalizationText.GetText ("fantastic");
 
-        quality_dropdown.GetComponent<Dropdown> ().captionText.text = optionData[quality_dropdown.value].text;
+        quality_dropdown.captionText.text = optionData[quality_dropdown.value].text;
 
     }
 

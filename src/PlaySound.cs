@@ -36,15 +36,14 @@ public class PlaySound : MonoBehaviour {
         // PlayOneShot without cutting each other off.
         Audio_Obj = new GameObject();
         Audio_Obj.name = "Sound_AudioSource";
-        Audio_Obj = Audio_Obj.AddComponent<AudioSource>().gameObject;
-        Sound_AudioSource = Audio_Obj.GetComponent<AudioSource>();
+        Sound_AudioSource = Audio_Obj.AddComponent<AudioSource>();
 
         // With no camera, the source stays at the world origin, and the PlayButtonSound family
         // logs a warning instead of playing.
         if (audio_listner_camera)
         {
-            Audio_Obj.transform.parent = audio_listner_camera.gameObject.transform;
-            Audio_Obj.transform.position = audio_listner_camera.gameObject.transform.position;
+            Audio_Obj.transform.parent = audio_listner_camera.transform;
+            Audio_Obj.transform.position = audio_listner_camera.transform.position;
         }
 
     }

@@ -336,7 +336,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 0);
                 }
@@ -355,7 +355,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 1);
                 }
@@ -367,7 +367,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = yellowCar_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -384,7 +384,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 2);
                 }
@@ -397,7 +397,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = greenCar_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -415,7 +415,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 3);
                 }
@@ -427,7 +427,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = blueCar_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -443,7 +443,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 4);
                 }
@@ -454,7 +454,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = hammerGrey_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -470,7 +470,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 5);
                 }
@@ -481,7 +481,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = hammerGreen_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -497,7 +497,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 6);
                 }
@@ -508,7 +508,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = goldenCar_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -524,7 +524,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 7);
                 }
@@ -535,7 +535,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = whiteCar_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -551,7 +551,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 8);
                 }
@@ -562,7 +562,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = RedCarNew_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -578,7 +578,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                     PlayerPrefs.SetInt("current_vehicle", 9);
                 }
@@ -589,7 +589,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = BlueCarNew_price + string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(true);
+                        vehicle_price.transform.parent.gameObject.SetActive(true);
                     }
                 }
 
@@ -668,7 +668,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -691,7 +691,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -714,7 +714,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -737,7 +737,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -760,7 +760,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -783,7 +783,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -806,7 +806,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -829,7 +829,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -852,7 +852,7 @@ public class Store_Manager : MonoBehaviour {
                     if (vehicle_price)
                     {
                         vehicle_price.text = string.Empty;
-                        vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+                        vehicle_price.transform.parent.gameObject.SetActive(false);
                     }
                 }
                 else
@@ -887,7 +887,7 @@ public class Store_Manager : MonoBehaviour {
         if (vehicle_price)
         {
             vehicle_price.text = string.Empty;
-            vehicle_price.transform.parent.transform.gameObject.SetActive(false);
+            vehicle_price.transform.parent.gameObject.SetActive(false);
         }
         if (buy)
         {
