@@ -581,9 +581,9 @@ public class Menu_Manager : MonoBehaviour {
 
             Invoke ("RemoveAds", 10f);
 
-            GameObject plateform = new GameObject ();
-            plateform.name = "Purchaser_Obj";
-            plateform.AddComponent<Purchaser> ();
+            GameObject purchaser_obj = new GameObject ();
+            purchaser_obj.name = "Purchaser_Obj";
+            purchaser_obj.AddComponent<Purchaser> ();
 
         } else {
 

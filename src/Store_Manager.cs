@@ -17,15 +17,15 @@ public class Store_Manager : MonoBehaviour {
     public static int next_level;
     int total_vehicles;
     int current_Cash;
-    public UnityEngine.UI.Text total_cash;
-    public UnityEngine.UI.Text total_cash2_BundlePanel;
-    public UnityEngine.UI.Text total_cash3_LevelPanel;
-    public UnityEngine.UI.Text vehicle_price;
+    public Text total_cash;
+    public Text total_cash2_BundlePanel;
+    public Text total_cash3_LevelPanel;
+    public Text vehicle_price;
 
     //statistics
-    public UnityEngine.UI.Image steer_Image;
-    public UnityEngine.UI.Image brake_Image;
-    public UnityEngine.UI.Image engine_Image;
+    public Image steer_Image;
+    public Image brake_Image;
+    public Image engine_Image;
 
     //offers
     public int yellowCar_price = 1;
@@ -1181,9 +1181,9 @@ public class Store_Manager : MonoBehaviour {
             // Delay_Bundle1 then calls Purchaser.instance directly.
             Invoke("Delay_Bundle1", 10f);
             Enable_Loading();
-            GameObject temp = new GameObject();
-            temp.name = "Purchaser_Obj";
-            temp.AddComponent<Purchaser>();
+            GameObject purchaser_obj = new GameObject();
+            purchaser_obj.name = "Purchaser_Obj";
+            purchaser_obj.AddComponent<Purchaser>();
         }
         else
         {
@@ -1205,9 +1205,9 @@ public class Store_Manager : MonoBehaviour {
             // Delay_Bundle2.
             Invoke("Delay_Bundle2", 10f);
             Enable_Loading();
-            GameObject temp = new GameObject();
-            temp.name = "Purchaser_Obj";
-            temp.AddComponent<Purchaser>();
+            GameObject purchaser_obj = new GameObject();
+            purchaser_obj.name = "Purchaser_Obj";
+            purchaser_obj.AddComponent<Purchaser>();
         }
         else
         {
@@ -1236,9 +1236,9 @@ public class Store_Manager : MonoBehaviour {
             // Follows the same 10 second deferred path, ending in Delay_Bundle3.
             Invoke("Delay_Bundle3", 10f);
             Enable_Loading();
-            GameObject temp = new GameObject();
-            temp.name = "Purchaser_Obj";
-            temp.AddComponent<Purchaser>();
+            GameObject purchaser_obj = new GameObject();
+            purchaser_obj.name = "Purchaser_Obj";
+            purchaser_obj.AddComponent<Purchaser>();
         }
         else
         {
