@@ -184,7 +184,7 @@ public class Level_Screen : MonoBehaviour {
                 Invoke ("hide_text", 1f);
 
 
-                if (level_name.Equals ("Level18") || level_name.Equals ("Level19") || level_name.Equals ("Level19")) {
+                if (level_name.Equals ("Level18") || level_name.Equals ("Level19")) {
 
                     return;
 
